@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps this object alive across scene loads.
+/// </summary>
+public class DontDestroyOnLoad : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+        DontDestroyOnLoad(gameObject);
+	}
+}
