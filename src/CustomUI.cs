@@ -39,11 +39,11 @@ public class CustomUI : MonoBehaviour {
     public void LoadValues() {
         // Values are loaded only if either key exists; otherwise the inspector defaults for locked
         // and activated stay.
-        if (ES2.Exists("playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=c" + id + "_locked") || ES2.Exists("playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=c" + id + "_activated")) {
+        if (ES2.Exists("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=c" + id + "_locked") || ES2.Exists("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=c" + id + "_activated")) {
 
             //update status
-            locked = ES2.Load<bool>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=c" + id + "_locked");
-            activated = ES2.Load<bool>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=c" + id + "_activated");
+            locked = ES2.Load<bool>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=c" + id + "_locked");
+            activated = ES2.Load<bool>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=c" + id + "_activated");
         }
     }
 

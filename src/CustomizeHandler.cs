@@ -24,8 +24,8 @@ public class CustomizeHandler : MonoBehaviour {
     //start of the game
     public void CheckCustom () {
         //check for custom profile
-        if (ES2.Exists("playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=ballid")) {
-            ballId = ES2.Load<int>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=ballid");
+        if (ES2.Exists("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=ballid")) {
+            ballId = ES2.Load<int>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=ballid");
         }else {
             //else set default colour
             ballId = 0;

@@ -118,8 +118,8 @@ public class GameController : MonoBehaviour {
     private void CheckLifePurchases() {
         //load data for extra life purchase, which are the amount of additional lives the player has bought
         int extras = 0;
-        if (ES2.Exists("playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=extraBalls")) {
-            extras = ES2.Load<int>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=extraBalls");
+        if (ES2.Exists("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=extraBalls")) {
+            extras = ES2.Load<int>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=extraBalls");
         }
         extraLives = extras;
     }

@@ -87,26 +87,23 @@ public class IAPController : MonoBehaviour {
                 RemoveAds();
             }
             if(purchasedProduct == 1) {
-                GameController.tris += 500;
+                Reward(500);
             }
             if(purchasedProduct == 2) {
-                GameController.tris += 1250;
+                Reward(1250);
             }
             if(purchasedProduct == 3) {
-                GameController.tris += 2500;
+                Reward(2500);
             }
             if(purchasedProduct == 4) {
-                GameController.tris += 5000;
+                Reward(5000);
             }
             if(purchasedProduct == 5) {
-                GameController.tris += 7500;
+                Reward(7500);
             }
             if(purchasedProduct == 6) {
-                GameController.tris += 25000;
+                Reward(25000);
             }
-
-            // Save Data
-            ES2.Save(GameController.tris, "playerData.es?encrypt=true&encryptiontype=obfuscate&password=CURRENCY_PASSWORD_PLACEHOLDER&tag=currency");
 		}
     }
 

@@ -99,7 +99,7 @@ public class PerkDisplayManager : MonoBehaviour
         PlayerData.SaveData();
 
         self.GetComponent<PerkUI>().CurrentRank++;
-        ES2.Save(self.GetComponent<PerkUI>().CurrentRank, "playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=" + id + "_currentRank");
+        ES2.Save(self.GetComponent<PerkUI>().CurrentRank, "playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=" + id + "_currentRank");
 
         UpdateAllUI(); 
         
@@ -125,19 +125,19 @@ public class PerkDisplayManager : MonoBehaviour
             if (currentRank == 0)
             {
                 GameController.extraBalls = 1;
-                ES2.Save(GameController.extraBalls, "playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=extraBalls");
+                ES2.Save(GameController.extraBalls, "playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=extraBalls");
             }
              
             else if (currentRank == 1)
             {
                 GameController.extraBalls = 2;
-                ES2.Save(GameController.extraBalls, "playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=extraBalls");
+                ES2.Save(GameController.extraBalls, "playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=extraBalls");
             }
                 
             else if (currentRank == 2)
             {
                 GameController.extraBalls = 3;
-                ES2.Save(GameController.extraBalls, "playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=extraBalls");               
+                ES2.Save(GameController.extraBalls, "playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=extraBalls");               
             }
                 
         }

@@ -54,8 +54,8 @@ public class PerkUI : MonoBehaviour
     public void LoadValues()
     {
         // Load Rank
-        if (ES2.Exists("playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=" + id + "_currentRank"))
-            CurrentRank = ES2.Load<int>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=" + id + "_currentRank");
+        if (ES2.Exists("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=" + id + "_currentRank"))
+            CurrentRank = ES2.Load<int>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=" + id + "_currentRank");
         else
             CurrentRank = 0;
     }

@@ -249,9 +249,9 @@ public class PerksHandler : MonoBehaviour
         while (pick)
         {
             i = Random.Range(0, perks.Length);
-            if (ES2.Exists("playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=" + i + "_currentRank"))
+            if (ES2.Exists("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=" + i + "_currentRank"))
             {
-                cr = ES2.Load<int>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=YOUR_SAVE_PASSWORD&tag=" + i + "_currentRank");
+                cr = ES2.Load<int>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=" + i + "_currentRank");
                 if (cr == 0)
                 {
                     pick = true;

@@ -61,6 +61,7 @@ public class PlayerData : MonoBehaviour
             showAds = ES2.Load<bool>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=showAds");
             GameController.tris = ES2.Load<float>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=tris");
             GameController.perkSpawnChance = ES2.Load<float>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=perkSpawnChance");
+            GameController.extraBalls = ES2.Load<int>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=extraBalls");
             hardmode = ES2.Load<bool>("playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=hardmode");
         }
         else
