@@ -34,6 +34,19 @@ public abstract class GameTest : IDisposable
         foreach (string c in commands) Host.Do(c);
     }
 
+    protected void StartRound()
+    {
+        Launch();
+        Do("click PlayGameButton", "click DefaultButton", "wait 0.1");
+    }
+
+    /// <summary>Swipes from the ball toward a world point.</summary>
+    protected static void SwipeTo(Vector3 target)
+    {
+        Vector3 a = Camera.main.WorldToScreenPoint(GameController.gc.ball.transform.position), b = Camera.main.WorldToScreenPoint(target);
+        Do(FormattableString.Invariant($"swipe {a.x} {a.y} {b.x} {b.y}"));
+    }
+
     protected static T Get<T>(string path) => GameObject.Find(path).GetComponent<T>();
     protected static bool Active(string path) => GameObject.Find(path) != null;
 
