@@ -16,3 +16,34 @@ public class LaunchTests : GameTest
         Assert.True(Active("ConfirmationPanel/TutorialPanel"));
     }
 }
+
+public class LaterLaunchTests : GameTest
+{
+    [Fact]
+    public void LaterLaunchReadsValuesBackWithoutTutorial()
+    {
+        Launch();
+        GameController.tris = 300;
+        PlayerData.SaveData();
+        Launch();
+        Assert.False(Active("TutorialPanel"));
+        Assert.Equal(300f, GameController.tris);
+        Assert.True(PlayerData.showAds);
+        Assert.Equal(0.1f, GameController.perkSpawnChance);
+        Assert.Equal("ball0", CustomizeHandler.ballImage.name);
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
+
+    [Fact]
+    public void DeletedDataMakesTheNextStartAFirstLaunch()
+    {
+        Launch();
+        GameController.tris = 300;
+        PlayerData.SaveData();
+        Do("click OKButton", "click OptionsButton", "click DeleteDataButton");
+        Assert.False(System.IO.File.Exists(System.IO.Path.Combine(dir, "playerData.es")));
+        Launch();
+        Assert.True(Active("TutorialPanel"));
+        Assert.Equal(250f, GameController.tris);
+    }
+}

@@ -180,7 +180,7 @@ public class PlayTests : GameTest
         ph.HandlePerk(9, 2);
         Assert.Equal(10, gc.totalRedirects);
         ph.HandlePerk(8, 1);
-        Assert.Empty(GameObject.FindGameObjectsWithTag("Brick").Where(b => b.GetComponent<Brick>().extraBrick));
+        Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("Brick"), b => b.GetComponent<Brick>().extraBrick);
         Assert.Equal(7, gc.score);
         Assert.Equal(8, gc.perksActivated);
     }
