@@ -54,5 +54,6 @@ public abstract class GameTest : IDisposable
     {
         Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
         if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        Assert.DoesNotContain("Exception:", log.ToString());
     }
 }

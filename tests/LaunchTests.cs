@@ -31,7 +31,6 @@ public class LaterLaunchTests : GameTest
         Assert.True(PlayerData.showAds);
         Assert.Equal(0.1f, GameController.perkSpawnChance);
         Assert.Equal("ball0", CustomizeHandler.ballImage.name);
-        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     [Fact]

@@ -221,6 +221,8 @@ public class PlayTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(5, gc.totalRedirects);
         Assert.False(gc.gameStarted);
+        Do("swipe 540 900 400 900");
+        Assert.True(gc.gameStarted);
         PlayerStats stats = Get<PlayerStats>("PlayerStats");
         Do("click SettingsButton", "click PausePanel/MenuButton");
         Assert.True(GameObject.FindObjectsOfType<GameObject>().Any(o => o.name == "LoadingScreen") || SceneManager.GetActiveScene().name == "MainMenu");
