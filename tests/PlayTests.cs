@@ -224,9 +224,9 @@ public class PlayTests : GameTest
         Do("swipe 540 900 400 900");
         Assert.True(gc.gameStarted);
         PlayerStats stats = Get<PlayerStats>("PlayerStats");
+        GameObject loading = GameObject.Find("Canvas").transform.Cast<Transform>().Single(t => t.name == "LoadingScreen").gameObject;
         Do("click SettingsButton", "click PausePanel/MenuButton");
-        Assert.True(GameObject.FindObjectsOfType<GameObject>().Any(o => o.name == "LoadingScreen") || SceneManager.GetActiveScene().name == "MainMenu");
-        Do("wait 0.1");
+        Assert.True(loading.activeSelf);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Single(GameObject.FindObjectsOfType<PlayerStats>());
         Assert.NotSame(stats, Get<PlayerStats>("PlayerStats"));
