@@ -68,11 +68,7 @@ namespace UnityEngine
     public class PolygonCollider2D : Collider2D { }
     public class CircleCollider2D : Collider2D { }
 
-    public class Collision2D
-    {
-        public Collider2D collider;
-        public GameObject gameObject;
-    }
+    public class Collision2D { }
 
     public class BoxCollider : Component { }
     public class CapsuleCollider : Component { }

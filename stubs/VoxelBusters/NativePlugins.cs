@@ -67,8 +67,8 @@ namespace VoxelBusters.NativePlugins
         }
     }
 
-    public enum eBillingTransactionState { PURCHASED, FAILED, RESTORED }
-    public enum eBillingTransactionVerificationState { NOT_CHECKED, SUCCESS, FAILED }
+    public enum eBillingTransactionState { PURCHASED, FAILED }
+    public enum eBillingTransactionVerificationState { SUCCESS, FAILED }
 
     public class BillingProduct
     {
