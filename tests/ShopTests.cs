@@ -14,7 +14,7 @@ public class ShopTests : GameTest
         Launch();
         Assert.Equal(1, CustomizeHandler.ballId);
         Assert.Equal("ball1", CustomizeHandler.ballImage.name);
-        Do("click PerksButton", "click CustomizeButton");
+        Do("click PerksButton");
         Assert.Equal(2, Get<PerkUI>("Perk0").CurrentRank);
         Do("click PerksPanel/BackButton", "wait 0.2", "click CustomizeButton");
         Assert.False(Get<CustomUI>("Ball1").locked);
