@@ -21,9 +21,10 @@ public class LevelManager : MonoBehaviour {
 	[SerializeField] private Sprite unlockedBorder;
 
 	void Start () {
-		// Resets time in case the scene was left while paused, since timeScale carries over
-		// between scenes.
+		// Resets time and the pause flag in case the scene was left while paused, since both carry
+		// over between scenes.
 		Time.timeScale = 1;
+		gamePaused = false;
 		if(SceneManager.GetActiveScene().name == "MainMenu") {
 			CheckHardMode();
 		}

@@ -221,8 +221,8 @@ public class PlayTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(5, gc.totalRedirects);
         Assert.False(gc.gameStarted);
-        Do("swipe 540 900 400 900");
-        Assert.True(gc.gameStarted);
+        Do("swipe 540 900 540 1300", "wait 0.9");
+        Assert.Equal(1, gc.score);
         PlayerStats stats = Get<PlayerStats>("PlayerStats");
         GameObject loading = GameObject.Find("Canvas").transform.Cast<Transform>().Single(t => t.name == "LoadingScreen").gameObject;
         Do("click SettingsButton", "click PausePanel/MenuButton");
@@ -230,5 +230,7 @@ public class PlayTests : GameTest
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Single(GameObject.FindObjectsOfType<PlayerStats>());
         Assert.NotSame(stats, Get<PlayerStats>("PlayerStats"));
+        Do("click PlayGameButton", "click DefaultButton", "wait 0.1", "swipe 540 900 540 1300", "wait 0.9");
+        Assert.Equal(1, gc.score);
     }
 }
