@@ -58,6 +58,8 @@ public class PerkShopTests : GameTest
         Assert.Equal(0.2f, GameController.perkSpawnChance);
         Assert.Equal(0.2f, ES2.Load<float>(Enc + "perkSpawnChance"));
         Assert.Equal("Upgrade", Get<Text>("Perk99/UnlockButton/Text").text);
+        Launch();
+        Assert.Equal(0.2f, GameController.perkSpawnChance);
     }
 
     [Fact]
