@@ -20,7 +20,7 @@ public static class ES2
         string text = Check + TypeOf(typeof(T)).Write(value);
         Dictionary<string, string> tags = Read(p.file) ?? new Dictionary<string, string>();
         tags[p.tag] = p.password == null ? "P" + Code(text, "") : "E" + Code(text, p.password);
-        File.WriteAllLines(p.file, tags.Select(t => t.Key + "\t" + t.Value));
+        Write(p.file, tags);
     }
 
     public static T Load<T>(string path)
@@ -46,7 +46,7 @@ public static class ES2
         var p = new ES2Path(path);
         if (p.tag == null) { File.Delete(p.file); return; }
         Dictionary<string, string> tags = Read(p.file);
-        if (tags != null && tags.Remove(p.tag)) File.WriteAllLines(p.file, tags.Select(t => t.Key + "\t" + t.Value));
+        if (tags != null && tags.Remove(p.tag)) Write(p.file, tags);
     }
 
     static ES2Type TypeOf(Type t)
@@ -58,6 +58,8 @@ public static class ES2
 
     static Dictionary<string, string> Read(string file) =>
         File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('\t')).ToDictionary(l => l[0], l => l[1]) : null;
+
+    static void Write(string file, Dictionary<string, string> tags) => File.WriteAllLines(file, tags.Select(t => t.Key + "\t" + t.Value));
 
     static string Code(string text, string password) => Convert.ToBase64String(Obfuscate(Encoding.UTF8.GetBytes(text), password));
 
