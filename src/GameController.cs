@@ -506,6 +506,8 @@ public class GameController : MonoBehaviour {
             else
             {
                 oldSpeed += amount;
+
+                speedIncreaseAmount = IncreaseSpeedAmount();
             }
         }
         else if (!increase)

@@ -108,6 +108,13 @@ public class PlayTests : GameTest
         gc.speed = 3.05f;
         gc.SpeedHandler(false, 0.1f);
         Assert.Equal(3f, gc.speed);
+        gc.score = 125;
+        gc.speedIncreaseAmount = 125;
+        gc.TempSpeed(true, 3);
+        gc.SpeedHandler(true, 0.5f);
+        gc.SpeedHandler(true, 0.5f);
+        gc.TempSpeed(false, 0);
+        Assert.Equal(3.5f, gc.speed);
     }
 
     [Fact]
