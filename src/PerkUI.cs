@@ -34,6 +34,7 @@ public class PerkUI : MonoBehaviour
     public Text myName;
     public int id;
     private SoundHandler sh;
+    private UnityEngine.Events.UnityAction transaction;
 
     [Header("Pieces")]
     public string perkName;
@@ -102,11 +103,13 @@ public class PerkUI : MonoBehaviour
         else
             unlockButton.GetComponent<Image>().color = new Color(159.0f / 255.0f, 12.0f / 255.0f, 12.0f / 255.0f);
 
-        // Listeners are added on every refresh without being removed, so one click can open the
-        // transaction several times. rank[CurrentRank+1] is read only when the click happens.
-        unlockButton.GetComponent<Button>().onClick.AddListener(delegate
+        // The last refresh's listener is removed first, so one click opens the transaction once.
+        // rank[CurrentRank+1] is read only when the click happens.
+        unlockButton.GetComponent<Button>().onClick.RemoveListener(transaction);
+        transaction = delegate
         {
             pdm.HandleTransaction(id, perkName, rank[CurrentRank+1].description, rank[CurrentRank].price, CurrentRank, gameObject);
-        });
+        };
+        unlockButton.GetComponent<Button>().onClick.AddListener(transaction);
     }
 }
