@@ -31,9 +31,9 @@ public class Options_Handler : MonoBehaviour
 
     private void GetVolume()
     {
-        // With no save file both volumes start at 1.0, but the AudioSource volumes and labels are
+        // With no saved volumes both start at 1.0, but the AudioSource volumes and labels are
         // left as set in the scene.
-        if (ES2.Exists("playerData.es"))
+        if (ES2.Exists("playerData.es?tag=musicVolume") && ES2.Exists("playerData.es?tag=soundVolume"))
         {
             musicVolume = ES2.Load<float>("playerData.es?tag=musicVolume");
             musicSource.volume = musicVolume;

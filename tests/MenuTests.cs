@@ -85,5 +85,10 @@ public class MenuTests : GameTest
         Do("click OptionsButton");
         Assert.Equal("Volume: Medium", Get<Text>("MusicVolumeButton/Text").text);
         Assert.Equal("Volume: Low", Get<Text>("SoundVolumeButton/Text").text);
+        ES2.Delete("playerData.es?tag=musicVolume");
+        ES2.Delete("playerData.es?tag=soundVolume");
+        Launch();
+        Do("click OptionsButton", "click MusicVolumeButton");
+        Assert.Equal("Volume: Medium", Get<Text>("MusicVolumeButton/Text").text);
     }
 }
