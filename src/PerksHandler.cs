@@ -219,8 +219,8 @@ public class PerksHandler : MonoBehaviour
         if (test < gameController.perkPercent)
         {
             // Only one perk is on screen at a time; activePerk becomes null again once the spawned
-            // object is destroyed.
-            if (activePerk == null)
+            // object is destroyed. None spawns while no perk has a saved rank above 0.
+            if (activePerk == null && System.Array.Exists(perks, p => { p.LoadValues(); return p.CurrentRank > 0; }))
             {
                 PerkUI randomPerk = RandomPerk();
 
@@ -238,8 +238,8 @@ public class PerksHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Keeps drawing random indices until it finds a saved rank above 0, so it never returns if no
-    /// perk has been bought. The index is used as both save id and array index.
+    /// Keeps drawing random indices until it finds a saved rank above 0; SpawnPerk calls it only
+    /// when some perk has one. The index is used as both save id and array index.
     /// </summary>
     private PerkUI RandomPerk()
     {

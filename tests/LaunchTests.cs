@@ -44,5 +44,11 @@ public class LaterLaunchTests : GameTest
         Launch();
         Assert.True(Active("TutorialPanel"));
         Assert.Equal(250f, GameController.tris);
+        Do("click OKButton", "click OptionsButton", "click DeleteDataButton", "click OptionsPanel/BackButton", "wait 0.2");
+        Do("click PlayGameButton", "click DefaultButton", "wait 0.1");
+        GameController.gc.perkPercent = 1;
+        Do("swipe 540 900 540 1300", "wait 0.8");
+        Assert.Equal(1, GameController.gc.score);
+        Assert.True(GameController.ph.activePerk == null);
     }
 }
