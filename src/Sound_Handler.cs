@@ -22,6 +22,8 @@ public class Sound_Handler : MonoBehaviour
         {
             // PlayOneShot lets quick repeated clicks overlap instead of cutting each other off.
             btn.onClick.AddListener(() => {
+                // Start may have found a copy that is destroyed after its first frame; then look again.
+                if (sh == null) sh = GameObject.Find("SoundHandler").GetComponent<AudioSource>();
                 sh.PlayOneShot(clickSound);
             });
         }
