@@ -177,8 +177,9 @@ public class PerksHandler : MonoBehaviour
         }
         else if (id == 20) // Spawn Bricks
         {
-            // Spawns a brick every second with no matching CancelInvoke, so repeats stack each
-            // time this perk is collected.
+            // Spawns a brick every second for the rest of the round; collecting it again restarts
+            // the one spawner rather than adding another.
+            CancelInvoke("SpawnBrickPerk");
             InvokeRepeating("SpawnBrickPerk", 0, 1);            
         }
 
@@ -197,7 +198,7 @@ public class PerksHandler : MonoBehaviour
 
     private void SpawnBrickPerk()
     {
-        if (!gameController.gameOver && !gameController.usedLife)
+        if (gameController != null && !gameController.gameOver && !gameController.usedLife)
         {
             gameController.SpawnBrick(true);
         }
@@ -209,6 +210,8 @@ public class PerksHandler : MonoBehaviour
         {
             gameController = GameObject.Find("Game Controller").GetComponent<GameController>();
             notificationDisplay = GameObject.Find("Game Controller").GetComponent<NotificationDisplay>();
+            // A new round: the last round's brick spawner stops.
+            CancelInvoke("SpawnBrickPerk");
         }
 
         // Random screen point, kept 32 px below the top edge, turned into a world position at
