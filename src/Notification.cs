@@ -19,14 +19,14 @@ public class Notification : MonoBehaviour {
     }
 
     void Update () {
-        // Runs every frame after expiry until destroyed, so the effect is ended and Exit is
-        // triggered again on each of those frames.
+        // Runs every frame after expiry until destroyed, so Exit is triggered again on each of
+        // those frames. Only the notice still registered for its perk ends the effect.
         if(timeStamp <= Time.time) {
             cooldownTime = maxCooldownTime;
-            if(id == 3) {
+            if(id == 3 && NotificationDisplay.infiniteRedirects == this) {
                 gameController.infiniteRedirects = false;
                 NotificationDisplay.infiniteRedirects = null;
-            }else if(id == 2) {
+            }else if(id == 2 && NotificationDisplay.slowestSpeed == this) {
                 gameController.TempSpeed(false, 0f);
                 NotificationDisplay.slowestSpeed = null;
             }
