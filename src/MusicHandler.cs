@@ -14,7 +14,7 @@ public class MusicHandler : MonoBehaviour {
     void Start () {
         source = GetComponent<AudioSource>();
         oldSong = -1;
-        startTime = Time.time;
+        startTime = Time.unscaledTime;
 		// Keeps one player across scene loads: a later copy destroys itself. DontDestroyOnLoad is
 		// still called on that copy, but the destroyed object does not last.
 		if (instance != null){
@@ -27,7 +27,7 @@ public class MusicHandler : MonoBehaviour {
     
     // Update is called once per frame
     void Update () {
-        songTime = Time.time - startTime;
+        songTime = Time.unscaledTime - startTime;
         if (source.isPlaying == false) {
             PlaySong();
         }
@@ -45,7 +45,7 @@ public class MusicHandler : MonoBehaviour {
         if(source.clip == null || source.clip.length < songTime ){
             source.clip = songs[ran];
             source.Play();
-            startTime = Time.time;
+            startTime = Time.unscaledTime;
         }
     }
 }

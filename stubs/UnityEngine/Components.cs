@@ -83,8 +83,8 @@ namespace UnityEngine
         public AudioClip lastOneShot;
         float startedAt = float.NaN;
 
-        public bool isPlaying => clip != null && Time.time - startedAt < clip.length;
-        public void Play() => startedAt = Time.time;
+        public bool isPlaying => clip != null && Time.unscaledTime - startedAt < clip.length;
+        public void Play() => startedAt = Time.unscaledTime;
         public void PlayOneShot(AudioClip clip) => lastOneShot = clip;
     }
 }
