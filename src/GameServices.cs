@@ -140,7 +140,6 @@ public class GameServices : MonoBehaviour {
     void SignedOutResults() {
         Debug.Log("Sign-Out");
         autoSignIn = false;
-        autoSignIn = false;
         ES2.Save(autoSignIn, "playerData.es?encrypt=true&encryptiontype=obfuscate&password=SAVE_PASSWORD_PLACEHOLDER&tag=autoSignIn");
         popupPanel.SetActive(false);
         signInButton.SetActive(true);

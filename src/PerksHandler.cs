@@ -230,8 +230,6 @@ public class PerksHandler : MonoBehaviour
                 currentPerk = Instantiate(prefab, chosenSpot, Quaternion.identity);
                 activePerk = currentPerk;
                 currentPerk.GetComponent<PerkHandler>().id = randomPerk.id;
-
-                currentPerk.GetComponent<PerkHandler>().id = randomPerk.id;
                 currentPerk.GetComponent<PerkHandler>().name = randomPerk.name;
                 currentPerk.GetComponent<PerkHandler>().currentRank = randomPerk.CurrentRank;
                 currentPerk.GetComponent<PerkHandler>().cooldown = randomPerk.rank[randomPerk.CurrentRank].cooldown;
