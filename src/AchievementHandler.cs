@@ -15,7 +15,7 @@ public class AchievementHandler : MonoBehaviour
             if (_status)
             {
                 Debug.Log(string.Format("Request to report progress of achievement with GID= {0} finished successfully.", id));
-                Debug.Log(string.Format("Percentage completed= {0}.", 100));
+                Debug.Log(string.Format("Percentage completed= {0}.", _percentComplete));
             }
             else
             {
@@ -29,18 +29,17 @@ public class AchievementHandler : MonoBehaviour
     {
         // Getting score to submit
         long m_scoreToReport = System.Convert.ToInt64(score);
-        string leaderBoard_Id = id;
 
         // Send score to leaderboard
-        NPBinding.GameServices.ReportScoreWithGlobalID(leaderBoard_Id, m_scoreToReport, (_success, _error) => {
+        NPBinding.GameServices.ReportScoreWithGlobalID(id, m_scoreToReport, (_success, _error) => {
             // Processing returned result
             if (_success)
             {
-                Debug.Log(string.Format("Request to report score to leaderboard with GID= {0} finished successfully.", leaderBoard_Id));
+                Debug.Log(string.Format("Request to report score to leaderboard with GID= {0} finished successfully.", id));
             }
             else
             {
-                Debug.Log(string.Format("Request to report score to leaderboard with GID= {0} failed.", leaderBoard_Id));
+                Debug.Log(string.Format("Request to report score to leaderboard with GID= {0} failed.", id));
             }
         });
     }
