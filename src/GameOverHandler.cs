@@ -97,7 +97,7 @@ public class GameOverHandler : MonoBehaviour {
         if(gameController.score >= bronzeRequirement) {
             // Rounds 15% of the total so far. Written as total*1.15 minus total, which is the same
             // value up to float rounding.
-            bronzeBonus = Mathf.Round((((totalScore * 1.15f) - totalScore)));
+            bronzeBonus = Mathf.Round(totalScore * 1.15f - totalScore);
             totalScore += bronzeBonus;
 
             // Achivements
@@ -111,7 +111,7 @@ public class GameOverHandler : MonoBehaviour {
         }
 
         if(gameController.score >= silverRequirement) {
-            silverBonus = Mathf.Round((((totalScore * 1.20f) - totalScore)));
+            silverBonus = Mathf.Round(totalScore * 1.20f - totalScore);
             totalScore += silverBonus;
 
             // Achivements
@@ -125,7 +125,7 @@ public class GameOverHandler : MonoBehaviour {
         }
 
         if(gameController.score >= goldRequirement) {
-            goldBonus = Mathf.Round((((totalScore * 1.25f) - totalScore)));
+            goldBonus = Mathf.Round(totalScore * 1.25f - totalScore);
             totalScore += goldBonus;
 
             // Achivements

@@ -53,8 +53,7 @@ public class LevelManager : MonoBehaviour {
 		// The PlayerStats object is destroyed on the way back to the menu, presumably so the next
 		// scene can make a fresh one.
 		if(sceneName == "MainMenu") {
-			var temp = GameObject.Find("PlayerStats").GetComponent<PlayerStats>();
-			Destroy(temp.gameObject);
+			Destroy(GameObject.Find("PlayerStats").GetComponent<PlayerStats>().gameObject);
 		}
 	}
 	
