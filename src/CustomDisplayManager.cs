@@ -47,7 +47,7 @@ public class CustomDisplayManager : MonoBehaviour {
         if (GameController.tris >= price) {
             confirmationBox.SetActive(true);
             purchasePanel.SetActive(true);
-            itemImage.sprite = ui.GetComponent<CustomUI>().perkImage;
+            itemImage.sprite = ui.GetComponent<CustomUI>().ballImage;
             // Without clearing, listeners from earlier items would stack and unlock several balls
             // on one press.
             yesButton.onClick.RemoveAllListeners();

@@ -12,7 +12,7 @@ public class CustomUI : MonoBehaviour {
     public Text myPrice;
 
     [HideInInspector]
-    public Sprite perkImage;
+    public Sprite ballImage;
     public bool activated, locked;
     public string customName;
     public float myPriceText;
@@ -24,7 +24,7 @@ public class CustomUI : MonoBehaviour {
     //gets values from other script
     void Start () {
         ch = GameObject.Find("Game Controller").GetComponent<CustomizeHandler>();
-        perkImage = ch.customItem[id].image;
+        ballImage = ch.customItem[id].image;
         LoadValues();
         sh = GameObject.Find("SoundHandler").GetComponent<SoundHandler>();
 

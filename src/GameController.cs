@@ -530,17 +530,17 @@ public class GameController : MonoBehaviour {
     /// Next threshold: +5 at score 5, then +15, then +25 from 100; e.g. 5 becomes 10, then 25, 40.
     /// </summary>
     private float IncreaseSpeedAmount() {
-        float temp = 0;
+        float step = 0;
         if(score == 5) {
-            temp = 5;
+            step = 5;
         }
         if (score >= 10) {
-            temp = 15;
+            step = 15;
         }
         if (score >= 100) {
-            temp = 25;
+            step = 25;
         }
-        return speedIncreaseAmount + temp;
+        return speedIncreaseAmount + step;
     }
 
     //speed perks

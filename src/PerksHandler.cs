@@ -218,8 +218,8 @@ public class PerksHandler : MonoBehaviour
         // depth 10 from the camera.
         Vector3 chosenSpot = Camera.main.ScreenToWorldPoint(new Vector3(Random.Range(0, Screen.width), Random.Range(0, Screen.height - 32), 10));
 
-        float test = Random.Range(0f, 1f);
-        if (test < gameController.perkPercent)
+        float roll = Random.Range(0f, 1f);
+        if (roll < gameController.perkPercent)
         {
             // Only one perk is on screen at a time; activePerk becomes null again once the spawned
             // object is destroyed. None spawns while no perk has a saved rank above 0.
