@@ -26,6 +26,6 @@ public class Brick : MonoBehaviour {
     //when the ball collides with the brick
     private void OnCollisionEnter2D(Collision2D collision) {
         //destroy brick
-        GameController.gc.DestroyBrick(gameObject.GetComponent<Brick>(),true);
+        GameController.gc.DestroyBrick(this,true);
     }
 }

@@ -86,7 +86,7 @@ public class CustomDisplayManager : MonoBehaviour {
             //update new ball
             ch.UpdateBall(id);
 
-            PlayerData.SaveCustomization(id, self.GetComponent<CustomUI>().locked, self.GetComponent<CustomUI>().activated);
+            PlayerData.SaveCustomization(id, self.locked, self.activated);
 
             //save new ball
             PlayerData.SaveBallStats();

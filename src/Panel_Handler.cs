@@ -22,14 +22,10 @@ public class Panel_Handler : MonoBehaviour
 
     public AudioClip clickSound;
     public AudioSource sh;
-    private Panel_Handler ph;
 
     void Start()
     {
         sh = GameObject.Find("SoundHandler").GetComponent<AudioSource>();
-        // Keeps a reference to this same component so the back-button listeners can start the
-        // disable coroutine on it.
-        ph = GetComponent<Panel_Handler>();
         SetMainButtons();
         SetBackButtons();
         SetButtonClick();
@@ -108,7 +104,7 @@ public class Panel_Handler : MonoBehaviour
             {
                 // The panel is deactivated after a 0.15 s delay so the "Exit" animation can play
                 // first.
-                ph.CallCoroutine(button.transform.parent.gameObject);
+                CallCoroutine(button.transform.parent.gameObject);
             });
 
             button.onClick.AddListener(delegate
