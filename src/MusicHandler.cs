@@ -4,7 +4,7 @@ public class MusicHandler : MonoBehaviour {
 
 	public AudioClip[] songs;
     private AudioSource source;
-    private int ran;
+    private int newSong;
     private int oldSong;
     private float startTime;
     private float songTime;
@@ -35,15 +35,15 @@ public class MusicHandler : MonoBehaviour {
 
     void PlaySong() {
         // This first pick is always replaced by the loop below.
-        ran = Random.Range(0, songs.Length);
+        newSong = Random.Range(0, songs.Length);
         do {
-            ran = Random.Range (0, songs.Length);
-        }while(ran == oldSong && songs.Length > 1);
-        oldSong = ran;
+            newSong = Random.Range (0, songs.Length);
+        }while(newSong == oldSong && songs.Length > 1);
+        oldSong = newSong;
         // A new clip starts only once the time since the last start passes the current clip's
         // length; until then Update tries every frame without changing the clip.
         if(source.clip == null || source.clip.length < songTime ){
-            source.clip = songs[ran];
+            source.clip = songs[newSong];
             source.Play();
             startTime = Time.unscaledTime;
         }
