@@ -19,7 +19,7 @@ public static class ES2
         var p = new ES2Path(path);
         string text = Check + TypeOf(typeof(T)).Write(value);
         Dictionary<string, string> tags = Read(p.file) ?? new Dictionary<string, string>();
-        tags[p.tag] = p.password == null ? "P" + Code(text, "") : "E" + Code(text, p.password);
+        tags[p.tag] = (p.password == null ? "P" : "E") + Code(text, p.password ?? "");
         Write(p.file, tags);
     }
 
